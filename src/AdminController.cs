@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Security;
 
 namespace brivivan.Controllers
 {
@@ -30,6 +31,7 @@ namespace brivivan.Controllers
                     if (userobj.password.Equals(a.password))
                     {
                         Session["UserID"] = userobj.ID;
+                        FormsAuthentication.SetAuthCookie(userobj.username, false);
                         return Redirect("Panel");
                     }
                     else
@@ -52,6 +54,7 @@ namespace brivivan.Controllers
         {
             Session.Clear();
             Session.Abandon();
+            FormsAuthentication.SignOut();
             return RedirectToAction("Login");
         }
 
@@ -115,7 +118,7 @@ namespace brivivan.Controllers
                 if (file == null || file.ContentLength == 0)
                     continue;
                 var fileName = Path.GetFileName(file.FileName);
-                file.SaveAs(Server.MapPath("~\\Files\\" + fileName));
+                file.SaveAs(Server.MapPath("~/Files/" + fileName));
                 p.attachment = "Files\\"+fileName;
             }
             p.AuthorID = 1;

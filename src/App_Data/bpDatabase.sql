@@ -1,0 +1,3 @@
+CREATE TABLE admins (ID INTEGER PRIMARY KEY AUTOINCREMENT, username TEXT NOT NULL, password TEXT NOT NULL);
+CREATE TABLE Posts (ID INTEGER PRIMARY KEY AUTOINCREMENT, Title TEXT, Content TEXT, attachment TEXT, AuthorID INTEGER NOT NULL);
+INSERT INTO admins (username, password) VALUES ('admin', 'admin123');

@@ -1,0 +1,1 @@
+<%@ Application Inherits="brivivan.MvcApplication" Language="C#" %>
