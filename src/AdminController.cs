@@ -112,12 +112,14 @@ namespace brivivan.Controllers
 
         public ActionResult AddPost(Post p)
         {
+            if (!loggedin())
+                return RedirectToAction("Login");
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
                 if (file == null || file.ContentLength == 0)
                     continue;
-                var fileName = Path.GetFileName(file.FileName);
+                var fileName = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(file.FileName);
                 file.SaveAs(Server.MapPath("~/Files/" + fileName));
                 p.attachment = "Files\\"+fileName;
             }
@@ -129,13 +131,21 @@ namespace brivivan.Controllers
 
         public ActionResult EditPost(int id)
         {
+            if (!loggedin())
+                return RedirectToAction("Login");
             var data = db.Posts.Find(id);
+            if (data == null)
+                return HttpNotFound();
             return View(data);
         }
 
         public ActionResult UpdatePost(int id, Post p)
         {
+            if (!loggedin())
+                return RedirectToAction("Login");
             var article = db.Posts.Find(id);
+            if (article == null)
+                return HttpNotFound();
             article.Title = p.Title;
             article.Content = p.Content;
             db.SaveChanges();
@@ -144,7 +154,11 @@ namespace brivivan.Controllers
 
         public ActionResult DeletePost(int id)
         {
+            if (!loggedin())
+                return RedirectToAction("Login");
             var article = db.Posts.Find(id);
+            if (article == null)
+                return HttpNotFound();
             db.Posts.Remove(article);
             db.SaveChanges();
             return RedirectToAction("Posts");
@@ -166,6 +180,12 @@ namespace brivivan.Controllers
                
             }
             return Json(avail, JsonRequestBehavior.AllowGet);            
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                db.Dispose();
+            base.Dispose(disposing);
         }
         public bool loggedin()
         {

@@ -34,9 +34,12 @@ namespace brivivan.Controllers
         {
             ViewBag.Message = "View Article";
 
-            int intId = int.Parse(id);
+            if (!int.TryParse(id, out int intId))
+                return HttpNotFound();
 
             var article = db.Posts.Find(intId);
+            if (article == null)
+                return HttpNotFound();
 
             return View(article);
         }
@@ -128,6 +131,12 @@ namespace brivivan.Controllers
             return View();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                db.Dispose();
+            base.Dispose(disposing);
+        }
 
     }
 }
